@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 public sealed class Browser {
+    private const string Attrs = "(?:\\s+[\\w-]+=\"[^\"]*\")*\\s*/?";
     public static readonly Uri Root = new Uri(Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8080/");
     public const string Ids = "LangID=2&StaffID=2&StaffRoleID=2&InvenID=1";
     private readonly HttpClient http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
@@ -56,7 +57,7 @@ public sealed class Browser {
 
     public List<KeyValuePair<string, string>> Fields() {
         List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-        foreach (Match input in Regex.Matches(this.Html, "<input\\b[^>]*>")) {
+        foreach (Match input in Regex.Matches(this.Html, "<input" + Attrs + ">")) {
             string type = Attr(input.Value, "type"), name = Attr(input.Value, "name");
             if (name != null && (type == "hidden" || type == "text") && !input.Value.Contains("disabled=\"disabled\"")) {
                 fields.Add(new KeyValuePair<string, string>(name, Attr(input.Value, "value") ?? ""));
@@ -77,23 +78,31 @@ public sealed class Browser {
     // The options of a list as (value, text), and the selected value.
     public List<(string Value, string Text)> Options(string name) {
         string body = Regex.Match(this.Html, "<select[^>]*name=\"" + name + "\"[^>]*>(.*?)</select>", RegexOptions.Singleline).Groups[1].Value;
-        return Regex.Matches(body, "<option[^>]*>([^<]*)</option>").Select(o => (Attr(o.Value, "value"), WebUtility.HtmlDecode(o.Groups[1].Value))).ToList();
+        return Regex.Matches(body, "<option" + Attrs + ">([^<]*)</option>").Select(o => (Attr(o.Value, "value"), WebUtility.HtmlDecode(o.Groups[1].Value))).ToList();
     }
 
     public string Selected(string name) {
         string body = Regex.Match(this.Html, "<select[^>]*name=\"" + name + "\"[^>]*>(.*?)</select>", RegexOptions.Singleline).Groups[1].Value;
-        Match option = Regex.Match(body, "<option selected=\"selected\"[^>]*>");
+        Match option = Regex.Match(body, "<option selected=\"selected\"" + Attrs + ">");
         return option.Success ? Attr(option.Value, "value") : this.Options(name).Select(o => o.Value).FirstOrDefault();
     }
 
     // The HTML inside the element with this id.
     public string Text(string id) {
-        return Regex.Match(this.Html, "<(\\w+)[^>]* id=\"" + id + "\"[^>]*>(.*?)</\\1>", RegexOptions.Singleline).Groups[2].Value;
+        Match start = Regex.Match(this.Html, "<(\\w+)" + Attrs + " id=\"" + id + "\"" + Attrs + ">");
+        int depth = 1, from = start.Index + start.Length;
+        foreach (Match tag in new Regex("</?" + start.Groups[1].Value + "\\b").Matches(this.Html, from)) {
+            depth += (tag.Value[1] == '/') ? -1 : 1;
+            if (depth == 0) {
+                return this.Html.Substring(from, tag.Index - from);
+            }
+        }
+        return "";
     }
 
     // The whole start tag of the element with this id.
     public string Tag(string id) {
-        return Regex.Match(this.Html, "<\\w+[^>]* id=\"" + id + "\"[^>]*>").Value;
+        return Regex.Match(this.Html, "<\\w+" + Attrs + " id=\"" + id + "\"" + Attrs + ">").Value;
     }
 
     public string Query(string name) {

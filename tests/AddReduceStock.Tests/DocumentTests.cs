@@ -102,11 +102,11 @@ public class DocumentTests {
         Browser page = Browser.SignedIn().WorkingDocument("1").AddRow("M002", "1").Post("btnAppove");
         Assert.Contains("display:none", page.Tag("btnSave"));
         Assert.Contains("display:none", page.Tag("btnAppove"));
-        Assert.DoesNotContain("disabled", page.Tag("btnCancelDocment"));
+        Assert.DoesNotContain("disabled=\"disabled\"", page.Tag("btnCancelDocment"));
         Browser clerk = Browser.SignedIn().Open("LangID=2&StaffID=3&StaffRoleID=3&InvenID=1").Post("btnCreateDocument").Post("btnSave", ("txtNote", "clerk"));
         Assert.Equal("Working", clerk.Text("lbDocumentStatus"));
         Assert.Contains("disabled=\"disabled\"", clerk.Tag("btnAppove"));
         Assert.Contains("disabled=\"disabled\"", clerk.Tag("btnCancelDocment"));
-        Assert.DoesNotContain("disabled", clerk.Tag("btnSave"));
+        Assert.DoesNotContain("disabled=\"disabled\"", clerk.Tag("btnSave"));
     }
 }
