@@ -165,7 +165,7 @@ namespace POSInventoryPOROModule {
             }
             string prefix = invID + "-" + System.DateTime.Today.ToString("yyMM", System.Globalization.CultureInfo.InvariantCulture) + "-";
             int number = (System.Convert.ToInt32(this.objDB.List("SELECT COUNT(*) FROM document WHERE DocumentNumber LIKE @p0", this.objCnn, prefix + "%").Rows[0][0]) + 1);
-            this.objDB.sqlExecute("INSERT INTO document (InventoryID, DocumentTypeID, DocumentNumber, DocumentDate, DocumentStatus, InsertStaffID) VALUES (@p0, @p1, @p2, @p3, 0, @p4)", this.objCnn, invID, docTypeID, prefix + number.ToString("0000"), System.DateTime.Today, this.staffID);
+            this.objDB.Execute("INSERT INTO document (InventoryID, DocumentTypeID, DocumentNumber, DocumentDate, DocumentStatus, InsertStaffID) VALUES (@p0, @p1, @p2, @p3, 0, @p4)", this.objCnn, invID, docTypeID, prefix + number.ToString("0000"), System.DateTime.Today, this.staffID);
             int docID = System.Convert.ToInt32(this.objDB.List("SELECT LAST_INSERT_ID()", this.objCnn).Rows[0][0]);
             return this.LoadDocumentDetail(docID, invID, false, 0, 0, ref docData, ref resultText);
         }
@@ -174,7 +174,7 @@ namespace POSInventoryPOROModule {
             if (!this.CheckStatus(docData, "saved", ref resultText, 0, 1)) {
                 return false;
             }
-            this.objDB.sqlExecute("UPDATE document SET InventoryID = @p0, ToInventoryID = @p1, DocumentDate = @p2, DocumentNote = @p3, DueDate = @p4, DocumentStatus = 1, UpdateStaffID = @p5 WHERE DocumentID = @p6", this.objCnn, invID, toInvID, documentDate, note, (System.DateTime.Compare(dueDate, System.DateTime.MinValue) == 0) ? null : (object)dueDate, this.staffID, docData.DocumentID);
+            this.objDB.Execute("UPDATE document SET InventoryID = @p0, ToInventoryID = @p1, DocumentDate = @p2, DocumentNote = @p3, DueDate = @p4, DocumentStatus = 1, UpdateStaffID = @p5 WHERE DocumentID = @p6", this.objCnn, invID, toInvID, documentDate, note, (System.DateTime.Compare(dueDate, System.DateTime.MinValue) == 0) ? null : (object)dueDate, this.staffID, docData.DocumentID);
             return this.LoadDocumentDetail(docData.DocumentID, invID, false, 0, 0, ref docData, ref resultText);
         }
 
@@ -202,7 +202,7 @@ namespace POSInventoryPOROModule {
             if (!this.CheckStatus(docData, "approved", ref resultText, 1)) {
                 return false;
             }
-            this.objDB.sqlExecute("UPDATE document SET DocumentDate = @p0 WHERE DocumentID = @p1", this.objCnn, newDocumentDate, docData.DocumentID);
+            this.objDB.Execute("UPDATE document SET DocumentDate = @p0 WHERE DocumentID = @p1", this.objCnn, newDocumentDate, docData.DocumentID);
             return this.SetStatus(ref docData, "DocumentStatus = 2, ApproveStaffID = @p0", staffID, ref resultText);
         }
 
@@ -276,7 +276,7 @@ namespace POSInventoryPOROModule {
             if (!this.CheckDocDetail(docData, materialID, amount, unitID, ref resultText)) {
                 return false;
             }
-            this.objDB.sqlExecute("INSERT INTO docdetail (DocumentID, MaterialID, UnitID, Amount, ExtraText1) VALUES (@p0, @p1, @p2, @p3, @p4)", this.objCnn, docData.DocumentID, materialID, unitID, amount, extraText1);
+            this.objDB.Execute("INSERT INTO docdetail (DocumentID, MaterialID, UnitID, Amount, ExtraText1) VALUES (@p0, @p1, @p2, @p3, @p4)", this.objCnn, docData.DocumentID, materialID, unitID, amount, extraText1);
             return this.LoadDocumentDetail(docData.DocumentID, docData.DocumentShopID, false, 0, 0, ref docData, ref resultText);
         }
 
@@ -288,7 +288,7 @@ namespace POSInventoryPOROModule {
             if (!this.CheckDocDetail(docData, materialID, amount, unitID, ref resultText)) {
                 return false;
             }
-            this.objDB.sqlExecute("UPDATE docdetail SET MaterialID = @p0, UnitID = @p1, Amount = @p2, ExtraText1 = @p3 WHERE DocDetailID = @p4", this.objCnn, materialID, unitID, amount, extraText1, docData.DocDetailList[indexList].DocDetailID);
+            this.objDB.Execute("UPDATE docdetail SET MaterialID = @p0, UnitID = @p1, Amount = @p2, ExtraText1 = @p3 WHERE DocDetailID = @p4", this.objCnn, materialID, unitID, amount, extraText1, docData.DocDetailList[indexList].DocDetailID);
             return this.LoadDocumentDetail(docData.DocumentID, docData.DocumentShopID, false, 0, 0, ref docData, ref resultText);
         }
 
@@ -296,7 +296,7 @@ namespace POSInventoryPOROModule {
             if (!this.CheckStatus(docData, "changed", ref resultText, 1)) {
                 return false;
             }
-            this.objDB.sqlExecute("DELETE FROM docdetail WHERE DocumentID = @p0 AND FIND_IN_SET(DocDetailID, @p1)", this.objCnn, docData.DocumentID, string.Join(",", System.Array.ConvertAll(docDetailIDs, id => id.ToString())));
+            this.objDB.Execute("DELETE FROM docdetail WHERE DocumentID = @p0 AND FIND_IN_SET(DocDetailID, @p1)", this.objCnn, docData.DocumentID, string.Join(",", System.Array.ConvertAll(docDetailIDs, id => id.ToString())));
             return this.LoadDocumentDetail(docData.DocumentID, docData.DocumentShopID, false, 0, 0, ref docData, ref resultText);
         }
 
@@ -324,7 +324,7 @@ namespace POSInventoryPOROModule {
         }
 
         private bool SetStatus(ref Document_Data docData, string assignments, int staffID, ref string resultText) {
-            this.objDB.sqlExecute("UPDATE document SET " + assignments + " WHERE DocumentID = @p1", this.objCnn, staffID, docData.DocumentID);
+            this.objDB.Execute("UPDATE document SET " + assignments + " WHERE DocumentID = @p1", this.objCnn, staffID, docData.DocumentID);
             return this.LoadDocumentDetail(docData.DocumentID, docData.DocumentShopID, false, 0, 0, ref docData, ref resultText);
         }
 

@@ -14,7 +14,7 @@ namespace POSMySQL.POSControl {
             return dt;
         }
 
-        public int sqlExecute(string sql, MySql.Data.MySqlClient.MySqlConnection objCnn, params object[] values) {
+        public int Execute(string sql, MySql.Data.MySqlClient.MySqlConnection objCnn, params object[] values) {
             return this.Command(sql, objCnn, values).ExecuteNonQuery();
         }
 

@@ -30,9 +30,9 @@ public class DocumentTests {
     public void SaveStoresTheHeaderAndMakesItWorking() {
         Browser page = Browser.SignedIn().Open(Browser.Ids).Post("btnCreateDocument");
         string id = page.Query("DocumentID");
-        page.Post("btnSave", ("txtNote", "it's = fine"), ("ddlToInv", "2"), ("RdoDues_DdlDay", "5"), ("RdoDues_DdlMonth", "1"), ("RdoDues_DdlYear", (DateTime.Today.Year + 1).ToString()));
+        page.Post("btnSave", ("txtNote", "it's = fine"), ("ddlToInv", "2"), ("RdoDocs_DdlDay", "1"), ("RdoDues_DdlDay", "5"), ("RdoDues_DdlMonth", "1"), ("RdoDues_DdlYear", (DateTime.Today.Year + 1).ToString()));
         Assert.Equal("2", page.Query("Action"));
-        Assert.Equal("1\tits  fine\t2\t" + (DateTime.Today.Year + 1) + "-01-05\t2", Column("DocumentStatus, DocumentNote, ToInventoryID, DueDate, UpdateStaffID", id));
+        Assert.Equal("1\tits  fine\t1\t2\t" + DateTime.Today.ToString("yyyy-MM-01") + "\t" + (DateTime.Today.Year + 1) + "-01-05\t2", Column("DocumentStatus, DocumentNote, InventoryID, ToInventoryID, DocumentDate, DueDate, UpdateStaffID", id));
         Assert.Equal("Working", page.Text("lbDocumentStatus"));
         Assert.Contains("Updated by: </span><span>Somchai  Jaidee", page.Html);
         Assert.DoesNotContain("display:none", page.Tag("trEdit"));
@@ -94,6 +94,8 @@ public class DocumentTests {
         Assert.Equal("99\t2", Column("DocumentStatus, CancelStaffID", id));
         Assert.Equal("Cancelled", page.Text("lbDocumentStatus"));
         Assert.Contains("Cancel by: </span><span>Somchai  Jaidee", page.Html);
+        Assert.Contains("display:none", page.Tag("btnSave"));
+        Assert.Contains("display:none", page.Tag("btnAppove"));
         Assert.Equal("50.00 kg", Browser.SignedIn().WorkingDocument("2").Stock("M002"));
     }
 

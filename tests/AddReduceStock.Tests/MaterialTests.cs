@@ -41,6 +41,8 @@ public class MaterialTests {
         Assert.Equal("1:2:1,3:1:5", Rows(id));
         Assert.Contains("Action=3&ModeEdit=1&DocDetailID=", page.Text("tr1"));
         Assert.Matches("M003</a></td> <td[^>]*>Cooking Oil</td><td><span style=\"color:blue;\">2.00 Case 12 bottles</span></td><td[^>]*>1.00</td><td[^>]*>Case 12 bottles</td>", page.Text("tr1"));
+        page.AddRow("M002", "0");
+        Assert.Contains("The amount must be more than 0", page.Text("msgResponse"));
         page.AddRow("M002", "51");
         Assert.Contains("alert('! สต๊อกสินค้าไม่เพียงพอต่อการปรับสต๊อก", page.Html);
         Assert.Equal("1:2:1,3:1:5", Rows(id));
