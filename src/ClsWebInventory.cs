@@ -107,8 +107,9 @@ namespace ClsWebInventory {
             }
 
             public static System.Collections.Generic.List<DropDownListDate_Data> Month(int langID) {
-                System.Globalization.CultureInfo culture = new System.Globalization.CultureInfo((langID == 1) ? "th-TH" : "en-US");
-                return Items(culture.DateTimeFormat.MonthNames, 12);
+                // Mono's th-TH culture has no month names.
+                string[] months = (langID == 1) ? new string[] { "มกราคม", "กุมภาพันธ์", "มีนาคม", "เมษายน", "พฤษภาคม", "มิถุนายน", "กรกฎาคม", "สิงหาคม", "กันยายน", "ตุลาคม", "พฤศจิกายน", "ธันวาคม" } : System.Globalization.CultureInfo.InvariantCulture.DateTimeFormat.MonthNames;
+                return Items(months, 12);
             }
 
             public static System.Collections.Generic.List<DropDownListDate_Data> Day(int langID) {

@@ -42,13 +42,14 @@
         <tr>
             <td><asp:Label ID="lb3" runat="server" /></td>
             <td><asp:DropDownList ID="ddlInv" runat="server" AutoPostBack="true" />
-                <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="ddlInv" ValidationGroup="doc" Text="*" /></td>
+                <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="ddlInv" ValidationGroup="doc" Text="*" />
+                &rarr; <asp:DropDownList ID="ddlToInv" runat="server" /></td>
             <td><asp:Label ID="lb5" runat="server" /></td>
             <td><asp:DropDownList ID="RdoDocs_DdlDay" runat="server" /> <asp:DropDownList ID="RdoDocs_DdlMonth" runat="server" /> <asp:DropDownList ID="RdoDocs_DdlYear" runat="server" /></td>
         </tr>
         <tr>
             <td><asp:Label ID="lb4" runat="server" /></td>
-            <td><asp:DropDownList ID="ddlToInv" runat="server" /> <asp:DropDownList ID="ddlAddReduce" runat="server" AutoPostBack="true" /></td>
+            <td><asp:DropDownList ID="ddlAddReduce" runat="server" AutoPostBack="true" /></td>
             <td><asp:Label ID="lb8" runat="server" /> / <asp:Label ID="lb7" runat="server" /></td>
             <td><asp:DropDownList ID="RdoDues_DdlDay" runat="server" /> <asp:DropDownList ID="RdoDues_DdlMonth" runat="server" /> <asp:DropDownList ID="RdoDues_DdlYear" runat="server" />
                 <asp:TextBox ID="txtNote" runat="server" />
