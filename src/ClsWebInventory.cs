@@ -61,7 +61,7 @@ namespace ClsWebInventory {
     public class Shops {
         private const string InventorySql = "SELECT InventoryID AS ProductLevelID, InventoryName AS ProductLevelName FROM inventory ";
 
-        // The inventories a role may work in, and the database they are kept in.
+        // The inventories, and the database they are kept in.
         public static void InventoryDefault(POSMySQL.POSControl.CDBUtil objDB, MySql.Data.MySqlClient.MySqlConnection objCnn, int staffRoleID, ref System.Collections.Generic.List<Shop_Data> listShop, ref string DBName) {
             listShop = ToShopList(objDB.List(InventorySql + "ORDER BY InventoryID", objCnn));
             DBName = objCnn.Database;

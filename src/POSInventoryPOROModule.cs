@@ -69,7 +69,6 @@ namespace POSInventoryPOROModule {
         private MySql.Data.MySqlClient.MySqlConnection objCnn;
         private int staffID;
         private int invID;
-        private int langID;
         public bool StaffCanPODocument;
         public bool StaffCanApproveDocument;
         public bool StaffCanCancelDocument;
@@ -81,7 +80,6 @@ namespace POSInventoryPOROModule {
             this.objCnn = objCnn;
             this.staffID = staffID;
             this.invID = invID;
-            this.langID = langID;
             System.Data.DataTable dt = this.objDB.List("SELECT r.CanCreateDocument, r.CanApproveDocument, r.CanCancelDocument FROM staffs s JOIN staffrole r ON r.StaffRoleID = s.StaffRoleID WHERE s.StaffID = @p0", this.objCnn, staffID);
             if ((dt.Rows.Count > 0)) {
                 this.StaffCanPODocument = System.Convert.ToBoolean(dt.Rows[0]["CanCreateDocument"]);

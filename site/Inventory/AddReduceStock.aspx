@@ -23,10 +23,10 @@
         <button id="btnCreateDocumentfromTemplate" runat="server" type="button"></button>
         <button id="btnSeachDocument" runat="server" type="button"></button>
         <button id="btnSave" runat="server" type="button" validationgroup="doc"></button>
-        <button id="btnTemplate" runat="server" type="button" style="display:none">Template</button>
+        <button id="btnTemplate" runat="server" type="button">Template</button>
         <button id="btnAppove" runat="server" type="button" validationgroup="doc"></button>
         <button id="btnCancelDocment" runat="server" type="button"></button>
-        <button id="btnPreview" runat="server" type="button" style="display:none">Preview</button>
+        <button id="btnPreview" runat="server" type="button">Preview</button>
         <button id="btnPrint" runat="server" type="button"></button>
     </p>
     <asp:HiddenField ID="hdfDocumentID" runat="server" />
