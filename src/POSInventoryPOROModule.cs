@@ -180,7 +180,7 @@ namespace POSInventoryPOROModule {
             if (!this.CheckStatus(docData, "cancelled", ref resultText, 0, 1, 2)) {
                 return false;
             }
-            return this.SetStatus(ref docData, "DocumentStatus = 99, CancelStaffID = @p0", staffID, ref resultText);
+            return this.UpdateDocument(ref docData, "DocumentStatus = 99, CancelStaffID = @p0", ref resultText, staffID);
         }
 
         public bool CancelDocument(ref Document_Data docData, ref string resultText) {
@@ -200,8 +200,7 @@ namespace POSInventoryPOROModule {
             if (!this.CheckStatus(docData, "approved", ref resultText, 1)) {
                 return false;
             }
-            this.objDB.Execute("UPDATE document SET DocumentDate = @p0 WHERE DocumentID = @p1", this.objCnn, newDocumentDate, docData.DocumentID);
-            return this.SetStatus(ref docData, "DocumentStatus = 2, ApproveStaffID = @p0", staffID, ref resultText);
+            return this.UpdateDocument(ref docData, "DocumentStatus = 2, ApproveStaffID = @p0, DocumentDate = @p1", ref resultText, staffID, newDocumentDate);
         }
 
         // Each material's amount in base units against the stock on hand in the document's inventory.
@@ -275,7 +274,7 @@ namespace POSInventoryPOROModule {
                 return false;
             }
             this.objDB.Execute("INSERT INTO docdetail (DocumentID, MaterialID, UnitID, Amount, ExtraText1) VALUES (@p0, @p1, @p2, @p3, @p4)", this.objCnn, docData.DocumentID, materialID, unitID, amount, extraText1);
-            return this.LoadDocumentDetail(docData.DocumentID, docData.DocumentShopID, false, 0, 0, ref docData, ref resultText);
+            return this.Reload(ref docData, ref resultText);
         }
 
         public bool UpdateDocDetailForTransferRequest(ref Document_Data docData, int indexList, int materialID, decimal amount, int unitID, string text1, decimal number1, decimal number2, decimal number3, decimal number4, decimal number5, decimal number6, decimal number7, string extraText1, string text2, string text3, string text4, string text5, ref string resultText) {
@@ -287,7 +286,7 @@ namespace POSInventoryPOROModule {
                 return false;
             }
             this.objDB.Execute("UPDATE docdetail SET MaterialID = @p0, UnitID = @p1, Amount = @p2, ExtraText1 = @p3 WHERE DocDetailID = @p4", this.objCnn, materialID, unitID, amount, extraText1, docData.DocDetailList[indexList].DocDetailID);
-            return this.LoadDocumentDetail(docData.DocumentID, docData.DocumentShopID, false, 0, 0, ref docData, ref resultText);
+            return this.Reload(ref docData, ref resultText);
         }
 
         public bool DeleteDocDetail(int[] docDetailIDs, ref Document_Data docData, ref string resultText) {
@@ -295,7 +294,7 @@ namespace POSInventoryPOROModule {
                 return false;
             }
             this.objDB.Execute("DELETE FROM docdetail WHERE DocumentID = @p0 AND FIND_IN_SET(DocDetailID, @p1)", this.objCnn, docData.DocumentID, string.Join(",", System.Array.ConvertAll(docDetailIDs, id => id.ToString())));
-            return this.LoadDocumentDetail(docData.DocumentID, docData.DocumentShopID, false, 0, 0, ref docData, ref resultText);
+            return this.Reload(ref docData, ref resultText);
         }
 
         private bool CheckDocDetail(Document_Data docData, int materialID, decimal amount, int unitID, ref string resultText) {
@@ -321,8 +320,16 @@ namespace POSInventoryPOROModule {
             return true;
         }
 
-        private bool SetStatus(ref Document_Data docData, string assignments, int staffID, ref string resultText) {
-            this.objDB.Execute("UPDATE document SET " + assignments + " WHERE DocumentID = @p1", this.objCnn, staffID, docData.DocumentID);
+        // One UPDATE of the document's columns, the values bound to @p0, @p1, ..., then the document read again.
+        private bool UpdateDocument(ref Document_Data docData, string assignments, ref string resultText, params object[] values) {
+            object[] bound = new object[(values.Length + 1)];
+            values.CopyTo(bound, 0);
+            bound[values.Length] = docData.DocumentID;
+            this.objDB.Execute("UPDATE document SET " + assignments + " WHERE DocumentID = @p" + values.Length, this.objCnn, bound);
+            return this.Reload(ref docData, ref resultText);
+        }
+
+        private bool Reload(ref Document_Data docData, ref string resultText) {
             return this.LoadDocumentDetail(docData.DocumentID, docData.DocumentShopID, false, 0, 0, ref docData, ref resultText);
         }
 
