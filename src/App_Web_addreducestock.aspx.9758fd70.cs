@@ -1136,6 +1136,10 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
             else {
                 Response.Redirect("../logout.aspx");
             }
+            if (((this.User.Identity.Name != Conversions.ToString(this.staffID)) 
+                        || (this.objDB.List("SELECT StaffID FROM staffs WHERE StaffID = @p0 AND StaffRoleID = @p1", this.objCnn, this.staffID, this.staffRoleID).Rows.Count == 0))) {
+                Response.Redirect("../logout.aspx");
+            }
             string DBName = "";
             System.Collections.Generic.List<ClsWebInventory.Shop_Data> ListInvView = new System.Collections.Generic.List<ClsWebInventory.Shop_Data>();
             ClsWebInventory.Shops.InventoryDefault(this.objDB, this.objCnn, this.staffRoleID, ref ListInvView, ref DBName);
@@ -1907,7 +1911,6 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
                 else {
                     this.btnCreateDocument.Disabled = true;
                 }
-                this.btnCreateDocument.Disabled = false;
                 this.btnSeachDocument.Disabled = false;
                 this.btnSave.Disabled = true;
                 this.btnAppove.Disabled = true;
@@ -2288,11 +2291,19 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     }
     
     public bool SaveDocument(ref string resultText) {
+        if ((Conversions.ToInteger(this.RdoDocs_DdlDay.SelectedValue) > System.DateTime.DaysInMonth(Conversions.ToInteger(this.RdoDocs_DdlYear.SelectedValue), Conversions.ToInteger(this.RdoDocs_DdlMonth.SelectedValue)))) {
+            resultText = "The document date: the month has no day " + this.RdoDocs_DdlDay.SelectedValue;
+            return false;
+        }
         System.DateTime DocumentDate = new System.DateTime(Conversions.ToInteger(this.RdoDocs_DdlYear.SelectedValue), Conversions.ToInteger(this.RdoDocs_DdlMonth.SelectedValue), Conversions.ToInteger(this.RdoDocs_DdlDay.SelectedValue));
         System.DateTime DueDate;
         if (((Conversions.ToDouble(this.RdoDues_DdlDay.SelectedValue) > -1) 
                     && ((Conversions.ToDouble(this.RdoDues_DdlMonth.SelectedValue) > -1) 
                     && (Conversions.ToDouble(this.RdoDues_DdlYear.SelectedValue) > -1)))) {
+            if ((Conversions.ToInteger(this.RdoDues_DdlDay.SelectedValue) > System.DateTime.DaysInMonth(Conversions.ToInteger(this.RdoDues_DdlYear.SelectedValue), Conversions.ToInteger(this.RdoDues_DdlMonth.SelectedValue)))) {
+                resultText = "The due date: the month has no day " + this.RdoDues_DdlDay.SelectedValue;
+                return false;
+            }
             DueDate = new System.DateTime(Conversions.ToInteger(this.RdoDues_DdlYear.SelectedValue), Conversions.ToInteger(this.RdoDues_DdlMonth.SelectedValue), Conversions.ToInteger(this.RdoDues_DdlDay.SelectedValue));
         }
         else {
@@ -2401,6 +2412,10 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     }
     
     protected void btnCreateDocument_ServerClick(object sender, System.EventArgs e) {
+        if ((Conversions.ToInteger(this.RdoDocs_DdlDay.SelectedValue) > System.DateTime.DaysInMonth(Conversions.ToInteger(this.RdoDocs_DdlYear.SelectedValue), Conversions.ToInteger(this.RdoDocs_DdlMonth.SelectedValue)))) {
+            this.msgResponse.Text = "The document date: the month has no day " + this.RdoDocs_DdlDay.SelectedValue;
+            return;
+        }
         System.DateTime documentDate = new System.DateTime(Conversions.ToInteger(this.RdoDocs_DdlYear.SelectedValue), Conversions.ToInteger(this.RdoDocs_DdlMonth.SelectedValue), Conversions.ToInteger(this.RdoDocs_DdlDay.SelectedValue));
         string newDocumentMessage = "";
         if (this.CreateNewDocument(ref newDocumentMessage, documentDate)) {
@@ -2411,9 +2426,6 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
         else {
             this.msgResponse.Text = newDocumentMessage;
             this.CheckForWorkingDocument(this.staffID, ref newDocumentMessage, ref this.docData);
-            Response.Redirect((("AddReduceStock.aspx?Action=1&DocumentID=" 
-                            + (this.hdfDocumentID.Value + ("&DocumentShopID=" 
-                            + (this.hdfDocumentShopID.Value + this.pms_url))))));
         }
     }
     
@@ -2549,7 +2561,8 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
                 }
             }
         }
-        catch (System.Exception) {
+        catch (System.Exception ex) {
+            this.msgResponse.Text = ex.Message;
         }
     }
     
@@ -2619,7 +2632,8 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
                                     + (this.ddlToInv.SelectedValue + (this.pms_url + "\',\'_blank\',\'location=1,status=1,scrollbars=1,width=800,height=600\')"))))))))));
                         this.Page.ClientScript.RegisterStartupScript(this.GetType(), "KEY", Script, true);
                         if ((confignum != 0)) {
-                            if ((this.ApproveDocument(ref this.docData, ref resultText) == false)) {
+                            if (((this.SaveDocument(ref resultText) == false) 
+                                        || (this.ApproveDocument(ref this.docData, ref resultText) == false))) {
                                 this.msgResponse.Text = resultText;
                                 this.CheckForWorkingDocument(this.staffID, ref resultText, ref this.docData);
                             }
@@ -2683,8 +2697,6 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
         }
         else {
             recordsToDelete = new int[0];
-            recordsToDelete = ((int[])(Microsoft.VisualBasic.CompilerServices.Utils.CopyArray(((System.Array)(recordsToDelete)), new int[((recordsToDelete.Length + 1) 
-                                        - 1) + 1])));
         }
         if ((recordsToDelete.Length > 0)) {
             if ((Conversions.ToDouble(Request.QueryString["Action"]) == 2)) {

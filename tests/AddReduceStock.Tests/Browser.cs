@@ -32,9 +32,9 @@ public sealed class Browser {
         return output;
     }
 
-    public static Browser SignedIn() {
+    public static Browser SignedIn(string staffID = "2") {
         Browser browser = new Browser().Get("logout.aspx");
-        return browser.Post("btnSignIn", ("txtName", "tester"));
+        return browser.Post("btnSignIn", ("txtName", staffID));
     }
 
     public Browser Get(string path) {

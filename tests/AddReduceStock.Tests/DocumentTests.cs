@@ -24,6 +24,8 @@ public class DocumentTests {
         Browser link = Browser.SignedIn().Open("Action=4&DocumentID=0&DocumentShopID=1&DocumentStatus=0&RefDocumentShopID=1&" + Browser.Ids);
         Assert.Equal("2", link.Query("Action"));
         Assert.Equal("1-" + DateTime.Today.ToString("yyMM") + "-0002", link.Text("lbDocumentNumber"));
+        Browser february = Browser.SignedIn().Open(Browser.Ids).Post("btnCreateDocument", ("RdoDocs_DdlDay", "30"), ("RdoDocs_DdlMonth", "2"));
+        Assert.Equal("The document date: the month has no day 30", february.Text("msgResponse"));
     }
 
     [Fact]
@@ -38,6 +40,9 @@ public class DocumentTests {
         Assert.DoesNotContain("display:none", page.Tag("trEdit"));
         page.Post("btnSave", ("RdoDues_DdlDay", "-1"));
         Assert.Equal("NULL", Column("DueDate", id));
+        page.Post("btnSave", ("RdoDocs_DdlDay", "31"), ("RdoDocs_DdlMonth", "2"));
+        Assert.Equal("The document date: the month has no day 31", page.Text("msgResponse"));
+        Assert.Equal(DateTime.Today.ToString("yyyy-MM-01"), Column("DocumentDate", id));
     }
 
     [Fact]
@@ -105,7 +110,7 @@ public class DocumentTests {
         Assert.Contains("display:none", page.Tag("btnSave"));
         Assert.Contains("display:none", page.Tag("btnAppove"));
         Assert.DoesNotContain("disabled=\"disabled\"", page.Tag("btnCancelDocment"));
-        Browser clerk = Browser.SignedIn().Open("LangID=2&StaffID=3&StaffRoleID=3&InvenID=1").Post("btnCreateDocument").Post("btnSave", ("txtNote", "clerk"));
+        Browser clerk = Browser.SignedIn("3").Open("LangID=2&StaffID=3&StaffRoleID=3&InvenID=1").Post("btnCreateDocument").Post("btnSave", ("txtNote", "clerk"));
         Assert.Equal("Working", clerk.Text("lbDocumentStatus"));
         Assert.Contains("disabled=\"disabled\"", clerk.Tag("btnAppove"));
         Assert.Contains("disabled=\"disabled\"", clerk.Tag("btnCancelDocment"));

@@ -39,6 +39,8 @@ public class MaterialTests {
         Browser page = Browser.SignedIn().WorkingDocument("2").AddRow("M001", "2").AddRow("M003", "1", "5");
         string id = page.Query("DocumentID");
         Assert.Equal("1:2:1,3:1:5", Rows(id));
+        page.Post("btnSaveMaterial", ("txtAmount", "1"));
+        Assert.Equal("Conversion from string \"\" to type 'Double' is not valid.", page.Text("msgResponse"));
         Assert.Contains("Action=3&ModeEdit=1&DocDetailID=", page.Text("tr1"));
         Assert.Matches("M003</a></td> <td[^>]*>Cooking Oil</td><td><span style=\"color:blue;\">2.00 Case 12 bottles</span></td><td[^>]*>1.00</td><td[^>]*>Case 12 bottles</td>", page.Text("tr1"));
         page.AddRow("M002", "0");
