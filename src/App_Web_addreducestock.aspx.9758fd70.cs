@@ -1911,6 +1911,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
                 else {
                     this.btnCreateDocument.Disabled = true;
                 }
+                this.btnCreateDocument.Disabled = false;
                 this.btnSeachDocument.Disabled = false;
                 this.btnSave.Disabled = true;
                 this.btnAppove.Disabled = true;
