@@ -1094,13 +1094,13 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected void Page_Init(object sender, System.EventArgs e) {
         if (Microsoft.VisualBasic.CompilerServices.Versioned.IsNumeric(System.Configuration.ConfigurationManager.AppSettings["StartYearInCombo"])) {
-            this.startYearInCombo = ((int)(Conversions.ToInteger(System.Configuration.ConfigurationManager.AppSettings["StartYearInCombo"])));
+            this.startYearInCombo = Conversions.ToInteger(System.Configuration.ConfigurationManager.AppSettings["StartYearInCombo"]);
         }
         else {
             this.startYearInCombo = 5;
         }
         if (Microsoft.VisualBasic.CompilerServices.Versioned.IsNumeric(System.Configuration.ConfigurationManager.AppSettings["EndYearInCombo"])) {
-            this.endYearInCombo = ((int)(Conversions.ToInteger(System.Configuration.ConfigurationManager.AppSettings["EndYearInCombo"])));
+            this.endYearInCombo = Conversions.ToInteger(System.Configuration.ConfigurationManager.AppSettings["EndYearInCombo"]);
         }
         else {
             this.endYearInCombo = 5;
@@ -1117,21 +1117,21 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
             this.objCnn = this.objDB.EstablishConnection();
             if (((Request.QueryString["LangID"] != null) 
                         && Microsoft.VisualBasic.CompilerServices.Versioned.IsNumeric(Request.QueryString["LangID"]))) {
-                this.langID = ((int)(Conversions.ToInteger(Request.QueryString["LangID"])));
+                this.langID = Conversions.ToInteger(Request.QueryString["LangID"]);
             }
             else {
                 Response.Redirect("../logout.aspx");
             }
             if (((Request.QueryString["StaffID"] != null) 
                         && Microsoft.VisualBasic.CompilerServices.Versioned.IsNumeric(Request.QueryString["StaffID"]))) {
-                this.staffID = ((int)(Conversions.ToInteger(Request.QueryString["StaffID"])));
+                this.staffID = Conversions.ToInteger(Request.QueryString["StaffID"]);
             }
             else {
                 Response.Redirect("../logout.aspx");
             }
             if (((Request.QueryString["StaffRoleID"] != null) 
                         && Microsoft.VisualBasic.CompilerServices.Versioned.IsNumeric(Request.QueryString["StaffRoleID"]))) {
-                this.staffRoleID = ((int)(Conversions.ToInteger(Request.QueryString["StaffRoleID"])));
+                this.staffRoleID = Conversions.ToInteger(Request.QueryString["StaffRoleID"]);
             }
             else {
                 Response.Redirect("../logout.aspx");
@@ -1143,7 +1143,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
             string DBName = "";
             System.Collections.Generic.List<ClsWebInventory.Shop_Data> ListInvView = new System.Collections.Generic.List<ClsWebInventory.Shop_Data>();
             ClsWebInventory.Shops.InventoryDefault(this.objDB, this.objCnn, this.staffRoleID, ref ListInvView, ref DBName);
-            this.InvId = ((int)(Conversions.ToInteger(Request.QueryString["InvenID"])));
+            this.InvId = Conversions.ToInteger(Request.QueryString["InvenID"]);
             if ((Conversions.ToDouble(Request.QueryString["InvenID"]) == 1)) {
                 this.headHQOrBranch = 0;
             }
@@ -1157,7 +1157,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
                 this.LoadAddReduceStockTypeDataIntoCombo(this.langID);
                 this.SearchDocumentType(((ClsWebInventory.Documents.AddReduceDocType)(Conversions.ToInteger(this.ddlAddReduce.SelectedValue))));
             }
-            this.DocumentTypeID = ((int)(Conversions.ToInteger(this.ddlDocumentType.SelectedValue)));
+            this.DocumentTypeID = Conversions.ToInteger(this.ddlDocumentType.SelectedValue);
             this.pms_url = (((("&LangID=" + Conversions.ToString(this.langID)) 
                         + ("&StaffID=" + Conversions.ToString(this.staffID))) 
                         + ("&StaffRoleID=" + Conversions.ToString(this.staffRoleID))) 
@@ -1193,7 +1193,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
                 this.ddlInv.SelectedValue = Conversions.ToString(this.InvId);
                 if ((Request.QueryString["Action"] != null)) {
                     if ((Conversions.ToDouble(Request.QueryString["Action"]) == 2)) {
-                        this.ToShopInfo(0, ((int)(Conversions.ToInteger(Request.QueryString["DocumentShopID"]))));
+                        this.ToShopInfo(0, Conversions.ToInteger(Request.QueryString["DocumentShopID"]));
                     }
                     else {
                         this.ToShopInfo(0, this.InvId);
@@ -1206,7 +1206,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
                     if (Microsoft.VisualBasic.CompilerServices.Versioned.IsNumeric(Request.QueryString["Action"])) {
                         if ((Conversions.ToDouble(Request.QueryString["Action"]) == 1)) {
                             if ((Conversions.ToDouble(Request.QueryString["DocumentID"]) > 0)) {
-                                if (this.LoadNewDocument(((int)(Conversions.ToInteger(Request.QueryString["DocumentShopID"]))), ((int)(Conversions.ToInteger(Request.QueryString["DocumentID"]))), ((int)(Conversions.ToInteger(Request.QueryString["OldDocumentShopID"]))), ((int)(Conversions.ToInteger(Request.QueryString["OldDocumentID"]))), ref DBName)) {
+                                if (this.LoadNewDocument(Conversions.ToInteger(Request.QueryString["DocumentShopID"]), Conversions.ToInteger(Request.QueryString["DocumentID"]), Conversions.ToInteger(Request.QueryString["OldDocumentShopID"]), Conversions.ToInteger(Request.QueryString["OldDocumentID"]), ref DBName)) {
                                     this.DisableButton(this.docData);
                                     this.ShowReport(this.docData, Inventory_AddReduceStock_New.FocusControl.Initail);
                                 }
@@ -1220,7 +1220,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
                         }
                         else {
                             if ((Conversions.ToDouble(Request.QueryString["Action"]) == 2)) {
-                                if (this.LoadNewDocument(((int)(Conversions.ToInteger(Request.QueryString["DocumentShopID"]))), ((int)(Conversions.ToInteger(Request.QueryString["DocumentID"]))), ((int)(Conversions.ToInteger(Request.QueryString["OldDocumentShopID"]))), ((int)(Conversions.ToInteger(Request.QueryString["OldDocumentID"]))), ref DBName)) {
+                                if (this.LoadNewDocument(Conversions.ToInteger(Request.QueryString["DocumentShopID"]), Conversions.ToInteger(Request.QueryString["DocumentID"]), Conversions.ToInteger(Request.QueryString["OldDocumentShopID"]), Conversions.ToInteger(Request.QueryString["OldDocumentID"]), ref DBName)) {
                                     this.DisableButton(this.docData);
                                     this.ShowReport(this.docData, Inventory_AddReduceStock_New.FocusControl.Initail);
                                     if ((Request.QueryString["ModeEdit"] != null)) {
@@ -1237,7 +1237,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
                             else {
                                 if ((Conversions.ToDouble(Request.QueryString["Action"]) == 3)) {
                                     if ((Request.QueryString["ModeEdit"] != null)) {
-                                        if (this.LoadNewDocument(((int)(Conversions.ToInteger(Request.QueryString["DocumentShopID"]))), ((int)(Conversions.ToInteger(Request.QueryString["DocumentID"]))), 0, 0, ref DBName)) {
+                                        if (this.LoadNewDocument(Conversions.ToInteger(Request.QueryString["DocumentShopID"]), Conversions.ToInteger(Request.QueryString["DocumentID"]), 0, 0, ref DBName)) {
                                             this.DisableButton(this.docData);
                                             this.ShowReport(this.docData, Inventory_AddReduceStock_New.FocusControl.Initail);
                                         }
@@ -1249,7 +1249,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
                                 }
                                 else {
                                     if ((Conversions.ToDouble(Request.QueryString["Action"]) == 4)) {
-                                        if (this.CreateNewDocument(((int)(Conversions.ToInteger(Request.QueryString["DocumentID"]))), ((int)(Conversions.ToInteger(Request.QueryString["DocumentShopID"]))), ((int)(Conversions.ToInteger(Request.QueryString["DocumentStatus"]))), ((int)(Conversions.ToInteger(Request.QueryString["RefDocumentShopID"]))), ref DBName)) {
+                                        if (this.CreateNewDocument(Conversions.ToInteger(Request.QueryString["DocumentID"]), Conversions.ToInteger(Request.QueryString["DocumentShopID"]), Conversions.ToInteger(Request.QueryString["DocumentStatus"]), Conversions.ToInteger(Request.QueryString["RefDocumentShopID"]), ref DBName)) {
                                             Response.Redirect((("AddReduceStock.aspx?Action=2&DocumentID=" 
                                                             + (this.hdfDocumentID.Value + ("&DocumentShopID=" 
                                                             + (this.hdfDocumentShopID.Value + this.pms_url))))));
@@ -1345,7 +1345,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
             this.msgApprove = this.ListLangData[1].Lang;
             this.msgCancel = this.ListLangData[2].Lang;
             this.msgDelete = this.ListLangData[3].Lang;
-            this.msgCheckMaterial = ((string)(this.ListLangData[5].Lang));
+            this.msgCheckMaterial = this.ListLangData[5].Lang;
         }
         catch (System.Exception) {
         }
@@ -1587,7 +1587,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
                 this.txtAmount.Text = amount.ToString("###0.00", this.InvC);
                 this.lbMaterialName.Text = ListMaterial[0].MaterialName;
                 this.lbMaterialName.ForeColor = System.Drawing.Color.Black;
-                this.UnitName(docData, Inventory_AddReduceStock_New.FocusControl.Price, editDocDetailID, ListMaterial[0].MaterialID, editUnitID, ((int)(Conversions.ToInteger(Request.QueryString["DocumentShopID"]))));
+                this.UnitName(docData, Inventory_AddReduceStock_New.FocusControl.Price, editDocDetailID, ListMaterial[0].MaterialID, editUnitID, Conversions.ToInteger(Request.QueryString["DocumentShopID"]));
             }
             if ((actionBy == Inventory_AddReduceStock_New.FocusControl.Amount)) {
                 this.ddlUnit.Focus();
@@ -2010,7 +2010,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
         string[] values = Microsoft.VisualBasic.Strings.Split(unitValue, "|", -1, Microsoft.VisualBasic.CompareMethod.Binary);
         if ((values.Length > 0)) {
             if (Microsoft.VisualBasic.CompilerServices.Versioned.IsNumeric(values[0])) {
-                unitLargeID = ((int)(Conversions.ToInteger(values[0])));
+                unitLargeID = Conversions.ToInteger(values[0]);
             }
         }
         if ((values.Length > 1)) {
@@ -2100,7 +2100,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     public void InitailMaterialInControl(Inventory_AddReduceStock_New.FocusControl actionBy) {
         System.Decimal amount = new System.Decimal(0);
         string resultText = "";
-        if (this.LoadNewDocument(((int)(Conversions.ToInteger(Request.QueryString["DocumentShopID"]))), ((int)(Conversions.ToInteger(Request.QueryString["DocumentID"]))), ((int)(Conversions.ToInteger(Request.QueryString["OldDocumentShopID"]))), ((int)(Conversions.ToInteger(Request.QueryString["OldDocumentID"]))), ref resultText)) {
+        if (this.LoadNewDocument(Conversions.ToInteger(Request.QueryString["DocumentShopID"]), Conversions.ToInteger(Request.QueryString["DocumentID"]), Conversions.ToInteger(Request.QueryString["OldDocumentShopID"]), Conversions.ToInteger(Request.QueryString["OldDocumentID"]), ref resultText)) {
             this.DisableButton(this.docData);
             if (((Request.QueryString["ModeEdit"] != null) 
                         && (actionBy == Inventory_AddReduceStock_New.FocusControl.Initail))) {
@@ -2156,7 +2156,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
             strMaterialCode = materialCode;
         }
         amount = Conversions.ToDecimal(this.txtAmount.Text);
-        if (this.LoadNewDocument(((int)(Conversions.ToInteger(Request.QueryString["DocumentShopID"]))), ((int)(Conversions.ToInteger(Request.QueryString["DocumentID"]))), ((int)(Conversions.ToInteger(Request.QueryString["OldDocumentShopID"]))), ((int)(Conversions.ToInteger(Request.QueryString["OldDocumentID"]))), ref resultText)) {
+        if (this.LoadNewDocument(Conversions.ToInteger(Request.QueryString["DocumentShopID"]), Conversions.ToInteger(Request.QueryString["DocumentID"]), Conversions.ToInteger(Request.QueryString["OldDocumentShopID"]), Conversions.ToInteger(Request.QueryString["OldDocumentID"]), ref resultText)) {
             this.DisableButton(this.docData);
             if ((Request.QueryString["ModeEdit"] != null)) {
                 this.ShowReport(this.docData, focusControls);
@@ -2197,7 +2197,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     }
     
     public bool AddMaterialInDocDetial(int materialId, decimal Amount, int UnitId, string extra_text1, ref string resultText) {
-        if (this.LoadNewDocument(((int)(Conversions.ToInteger(Request.QueryString["DocumentShopID"]))), ((int)(Conversions.ToInteger(Request.QueryString["DocumentID"]))), ((int)(Conversions.ToInteger(Request.QueryString["OldDocumentShopID"]))), ((int)(Conversions.ToInteger(Request.QueryString["OldDocumentID"]))), ref resultText)) {
+        if (this.LoadNewDocument(Conversions.ToInteger(Request.QueryString["DocumentShopID"]), Conversions.ToInteger(Request.QueryString["DocumentID"]), Conversions.ToInteger(Request.QueryString["OldDocumentShopID"]), Conversions.ToInteger(Request.QueryString["OldDocumentID"]), ref resultText)) {
             return this.objInv.AddDocDetailForTransferRequest(ref this.docData, materialId, Amount, UnitId, "", 0, 0, 0, 0, 0, 0, 0, extra_text1, "", "", "", "", ref resultText);
         }
         else {
@@ -2206,7 +2206,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     }
     
     public bool UpdateMaterialInDocDetial(int indexList, int materialId, decimal Amount, int UnitId, string extra_text1, ref string resultText) {
-        if (this.LoadNewDocument(((int)(Conversions.ToInteger(Request.QueryString["DocumentShopID"]))), ((int)(Conversions.ToInteger(Request.QueryString["DocumentID"]))), ((int)(Conversions.ToInteger(Request.QueryString["OldDocumentShopID"]))), ((int)(Conversions.ToInteger(Request.QueryString["OldDocumentID"]))), ref resultText)) {
+        if (this.LoadNewDocument(Conversions.ToInteger(Request.QueryString["DocumentShopID"]), Conversions.ToInteger(Request.QueryString["DocumentID"]), Conversions.ToInteger(Request.QueryString["OldDocumentShopID"]), Conversions.ToInteger(Request.QueryString["OldDocumentID"]), ref resultText)) {
             return this.objInv.UpdateDocDetailForTransferRequest(ref this.docData, indexList, materialId, Amount, UnitId, "", 0, 0, 0, 0, 0, 0, 0, extra_text1, "", "", "", "", ref resultText);
         }
         else {
@@ -2215,7 +2215,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     }
     
     public bool DeleteMaterialInDocDetail(int[] docDetailId, ref string resultText) {
-        if (this.LoadNewDocument(((int)(Conversions.ToInteger(Request.QueryString["DocumentShopID"]))), ((int)(Conversions.ToInteger(Request.QueryString["DocumentID"]))), ((int)(Conversions.ToInteger(Request.QueryString["OldDocumentShopID"]))), ((int)(Conversions.ToInteger(Request.QueryString["OldDocumentID"]))), ref resultText)) {
+        if (this.LoadNewDocument(Conversions.ToInteger(Request.QueryString["DocumentShopID"]), Conversions.ToInteger(Request.QueryString["DocumentID"]), Conversions.ToInteger(Request.QueryString["OldDocumentShopID"]), Conversions.ToInteger(Request.QueryString["OldDocumentID"]), ref resultText)) {
             if (this.objInv.DeleteDocDetail(docDetailId, ref this.docData, ref resultText)) {
                 return true;
             }
@@ -2256,9 +2256,9 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
             InvId = this.InvId;
         }
         else {
-            InvId = ((int)(Conversions.ToInteger(this.ddlInv.SelectedValue)));
+            InvId = Conversions.ToInteger(this.ddlInv.SelectedValue);
         }
-        if (this.objInv.AddReduce_NewDocument(((int)(Conversions.ToInteger(this.ddlDocumentType.SelectedValue))), InvId, ref this.docData, ref resultText)) {
+        if (this.objInv.AddReduce_NewDocument(Conversions.ToInteger(this.ddlDocumentType.SelectedValue), InvId, ref this.docData, ref resultText)) {
             this.hdfDocumentID.Value = Conversions.ToString(this.docData.DocumentID);
             this.hdfDocumentShopID.Value = Conversions.ToString(this.docData.DocumentShopID);
             return true;
@@ -2276,7 +2276,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
             InvId = this.InvId;
         }
         else {
-            InvId = ((int)(Conversions.ToInteger(this.ddlInv.SelectedValue)));
+            InvId = Conversions.ToInteger(this.ddlInv.SelectedValue);
         }
         System.DateTime documentdate = System.DateTime.Now;
         if (this.objInv.AddReduce_NewDocument(this.DocumentTypeID, InvId, ref this.docData, ref resultText)) {
@@ -2436,15 +2436,15 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
         string resultText = "";
         if (((Request.QueryString["Action"] == null) 
                     || (Conversions.ToDouble(Request.QueryString["Action"]) == 1))) {
-            docId = ((int)(Conversions.ToInteger(this.hdfDocumentID.Value)));
-            docShopId = ((int)(Conversions.ToInteger(this.hdfDocumentShopID.Value)));
+            docId = Conversions.ToInteger(this.hdfDocumentID.Value);
+            docShopId = Conversions.ToInteger(this.hdfDocumentShopID.Value);
         }
         else {
             if ((Request.QueryString["DocumentID"] != null)) {
-                docId = ((int)(Conversions.ToInteger(Request.QueryString["DocumentID"])));
+                docId = Conversions.ToInteger(Request.QueryString["DocumentID"]);
             }
             if ((Request.QueryString["DocumentShopID"] != null)) {
-                docShopId = ((int)(Conversions.ToInteger(Request.QueryString["DocumentShopID"])));
+                docShopId = Conversions.ToInteger(Request.QueryString["DocumentShopID"]);
             }
         }
         if (this.LoadNewDocument(docShopId, docId, 0, 0, ref resultText)) {
@@ -2466,15 +2466,15 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
         string resultText = "";
         if (((Request.QueryString["Action"] == null) 
                     || (Conversions.ToDouble(Request.QueryString["Action"]) == 1))) {
-            docId = ((int)(Conversions.ToInteger(this.hdfDocumentID.Value)));
-            docShopId = ((int)(Conversions.ToInteger(this.hdfDocumentShopID.Value)));
+            docId = Conversions.ToInteger(this.hdfDocumentID.Value);
+            docShopId = Conversions.ToInteger(this.hdfDocumentShopID.Value);
         }
         else {
             if ((Request.QueryString["DocumentID"] != null)) {
-                docId = ((int)(Conversions.ToInteger(Request.QueryString["DocumentID"])));
+                docId = Conversions.ToInteger(Request.QueryString["DocumentID"]);
             }
             if ((Request.QueryString["DocumentShopID"] != null)) {
-                docShopId = ((int)(Conversions.ToInteger(Request.QueryString["DocumentShopID"])));
+                docShopId = Conversions.ToInteger(Request.QueryString["DocumentShopID"]);
             }
         }
         if (this.LoadNewDocument(docShopId, docId, 0, 0, ref resultText)) {
@@ -2581,15 +2581,15 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
         string DBName = "";
         if (((Request.QueryString["Action"] == null) 
                     || (Conversions.ToDouble(Request.QueryString["Action"]) == 1))) {
-            docId = ((int)(Conversions.ToInteger(this.hdfDocumentID.Value)));
-            docShopId = ((int)(Conversions.ToInteger(this.hdfDocumentShopID.Value)));
+            docId = Conversions.ToInteger(this.hdfDocumentID.Value);
+            docShopId = Conversions.ToInteger(this.hdfDocumentShopID.Value);
         }
         else {
             if ((Request.QueryString["DocumentID"] != null)) {
-                docId = ((int)(Conversions.ToInteger(Request.QueryString["DocumentID"])));
+                docId = Conversions.ToInteger(Request.QueryString["DocumentID"]);
             }
             if ((Request.QueryString["DocumentShopID"] != null)) {
-                docShopId = ((int)(Conversions.ToInteger(Request.QueryString["DocumentShopID"])));
+                docShopId = Conversions.ToInteger(Request.QueryString["DocumentShopID"]);
             }
         }
         dtMaterialInStock = new System.Collections.Generic.List<POSInventoryPOROModule.MaterialTransferAndCurrentAmount_Data>();
@@ -2684,14 +2684,14 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
                 recordsToDelete = new int[0];
                 for (int i = 0; (i 
                             <= (split.Length - 1)); i++) {
-                    recordsToDelete = ((int[])(Microsoft.VisualBasic.CompilerServices.Utils.CopyArray(((System.Array)(recordsToDelete)), new int[((recordsToDelete.Length + 1) 
+                    recordsToDelete = ((int[])(Microsoft.VisualBasic.CompilerServices.Utils.CopyArray(recordsToDelete, new int[((recordsToDelete.Length + 1) 
                                                 - 1) + 1])));
                     recordsToDelete[(recordsToDelete.Length - 1)] = Conversions.ToInteger(split[i]);
                 }
             }
             else {
                 recordsToDelete = new int[0];
-                recordsToDelete = ((int[])(Microsoft.VisualBasic.CompilerServices.Utils.CopyArray(((System.Array)(recordsToDelete)), new int[((recordsToDelete.Length + 1) 
+                recordsToDelete = ((int[])(Microsoft.VisualBasic.CompilerServices.Utils.CopyArray(recordsToDelete, new int[((recordsToDelete.Length + 1) 
                                             - 1) + 1])));
                 recordsToDelete[(recordsToDelete.Length - 1)] = Conversions.ToInteger(temp);
             }
@@ -2728,7 +2728,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     }
     
     protected void ddlInv_SelectedIndexChanged(object sender, System.EventArgs e) {
-        this.ToShopInfo(0, ((int)(Conversions.ToInteger(this.ddlInv.SelectedValue))));
+        this.ToShopInfo(0, Conversions.ToInteger(this.ddlInv.SelectedValue));
     }
     
     protected void btnPrint_ServerClick(object sender, System.EventArgs e) {
@@ -2766,7 +2766,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected void ddlAddReduce_SelectedIndexChanged(object sender, System.EventArgs e) {
         this.SearchDocumentType(((ClsWebInventory.Documents.AddReduceDocType)(Conversions.ToInteger(this.ddlAddReduce.SelectedValue))));
-        this.DocumentTypeID = ((int)(Conversions.ToInteger(this.ddlDocumentType.SelectedValue)));
+        this.DocumentTypeID = Conversions.ToInteger(this.ddlDocumentType.SelectedValue);
     }
     
     protected void ddlUnit_SelectedIndexChanged(object sender, System.EventArgs e) {
