@@ -204,8 +204,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual UserControl_Menu menu {
         get {
-            UserControl_Menu value = this._menu;
-            return value;
+            return this._menu;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -215,8 +214,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label lt {
         get {
-            System.Web.UI.WebControls.Label value = this._lt;
-            return value;
+            return this._lt;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -226,8 +224,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.HtmlControls.HtmlButton btnHomePage {
         get {
-            System.Web.UI.HtmlControls.HtmlButton value = this._btnHomePage;
-            return value;
+            return this._btnHomePage;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -244,8 +241,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.HtmlControls.HtmlButton btnCreateDocument {
         get {
-            System.Web.UI.HtmlControls.HtmlButton value = this._btnCreateDocument;
-            return value;
+            return this._btnCreateDocument;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -262,8 +258,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.HtmlControls.HtmlButton btnCreateDocumentfromTemplate {
         get {
-            System.Web.UI.HtmlControls.HtmlButton value = this._btnCreateDocumentfromTemplate;
-            return value;
+            return this._btnCreateDocumentfromTemplate;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -280,8 +275,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.HtmlControls.HtmlButton btnSeachDocument {
         get {
-            System.Web.UI.HtmlControls.HtmlButton value = this._btnSeachDocument;
-            return value;
+            return this._btnSeachDocument;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -298,8 +292,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.HtmlControls.HtmlButton btnSave {
         get {
-            System.Web.UI.HtmlControls.HtmlButton value = this._btnSave;
-            return value;
+            return this._btnSave;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -316,8 +309,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.HtmlControls.HtmlButton btnTemplate {
         get {
-            System.Web.UI.HtmlControls.HtmlButton value = this._btnTemplate;
-            return value;
+            return this._btnTemplate;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -327,8 +319,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.HtmlControls.HtmlButton btnAppove {
         get {
-            System.Web.UI.HtmlControls.HtmlButton value = this._btnAppove;
-            return value;
+            return this._btnAppove;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -345,8 +336,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.HtmlControls.HtmlButton btnCancelDocment {
         get {
-            System.Web.UI.HtmlControls.HtmlButton value = this._btnCancelDocment;
-            return value;
+            return this._btnCancelDocment;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -363,8 +353,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.HtmlControls.HtmlButton btnPreview {
         get {
-            System.Web.UI.HtmlControls.HtmlButton value = this._btnPreview;
-            return value;
+            return this._btnPreview;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -374,8 +363,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.HtmlControls.HtmlButton btnPrint {
         get {
-            System.Web.UI.HtmlControls.HtmlButton value = this._btnPrint;
-            return value;
+            return this._btnPrint;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -392,8 +380,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.HiddenField hdfDocumentID {
         get {
-            System.Web.UI.WebControls.HiddenField value = this._hdfDocumentID;
-            return value;
+            return this._hdfDocumentID;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -403,8 +390,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.HiddenField hdfDocumentShopID {
         get {
-            System.Web.UI.WebControls.HiddenField value = this._hdfDocumentShopID;
-            return value;
+            return this._hdfDocumentShopID;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -414,8 +400,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.HiddenField hdfIndexList {
         get {
-            System.Web.UI.WebControls.HiddenField value = this._hdfIndexList;
-            return value;
+            return this._hdfIndexList;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -425,8 +410,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.HiddenField hdfAuthoizeWindows {
         get {
-            System.Web.UI.WebControls.HiddenField value = this._hdfAuthoizeWindows;
-            return value;
+            return this._hdfAuthoizeWindows;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -436,8 +420,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label lbDocumentName {
         get {
-            System.Web.UI.WebControls.Label value = this._lbDocumentName;
-            return value;
+            return this._lbDocumentName;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -447,8 +430,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label lb1 {
         get {
-            System.Web.UI.WebControls.Label value = this._lb1;
-            return value;
+            return this._lb1;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -458,8 +440,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label lbDocumentStatus {
         get {
-            System.Web.UI.WebControls.Label value = this._lbDocumentStatus;
-            return value;
+            return this._lbDocumentStatus;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -469,8 +450,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label lb2 {
         get {
-            System.Web.UI.WebControls.Label value = this._lb2;
-            return value;
+            return this._lb2;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -480,8 +460,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label lbDocumentNumber {
         get {
-            System.Web.UI.WebControls.Label value = this._lbDocumentNumber;
-            return value;
+            return this._lbDocumentNumber;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -491,8 +470,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label lb3 {
         get {
-            System.Web.UI.WebControls.Label value = this._lb3;
-            return value;
+            return this._lb3;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -502,8 +480,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.DropDownList ddlInv {
         get {
-            System.Web.UI.WebControls.DropDownList value = this._ddlInv;
-            return value;
+            return this._ddlInv;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -520,8 +497,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.RequiredFieldValidator RequiredFieldValidator1 {
         get {
-            System.Web.UI.WebControls.RequiredFieldValidator value = this._RequiredFieldValidator1;
-            return value;
+            return this._RequiredFieldValidator1;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -531,8 +507,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label lb5 {
         get {
-            System.Web.UI.WebControls.Label value = this._lb5;
-            return value;
+            return this._lb5;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -542,8 +517,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.DropDownList RdoDocs_DdlDay {
         get {
-            System.Web.UI.WebControls.DropDownList value = this._RdoDocs_DdlDay;
-            return value;
+            return this._RdoDocs_DdlDay;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -553,8 +527,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.DropDownList RdoDocs_DdlMonth {
         get {
-            System.Web.UI.WebControls.DropDownList value = this._RdoDocs_DdlMonth;
-            return value;
+            return this._RdoDocs_DdlMonth;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -564,8 +537,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.DropDownList RdoDocs_DdlYear {
         get {
-            System.Web.UI.WebControls.DropDownList value = this._RdoDocs_DdlYear;
-            return value;
+            return this._RdoDocs_DdlYear;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -575,8 +547,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label lb4 {
         get {
-            System.Web.UI.WebControls.Label value = this._lb4;
-            return value;
+            return this._lb4;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -586,8 +557,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.DropDownList ddlToInv {
         get {
-            System.Web.UI.WebControls.DropDownList value = this._ddlToInv;
-            return value;
+            return this._ddlToInv;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -597,8 +567,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.DropDownList ddlAddReduce {
         get {
-            System.Web.UI.WebControls.DropDownList value = this._ddlAddReduce;
-            return value;
+            return this._ddlAddReduce;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -615,8 +584,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label lb8 {
         get {
-            System.Web.UI.WebControls.Label value = this._lb8;
-            return value;
+            return this._lb8;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -626,8 +594,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label lb7 {
         get {
-            System.Web.UI.WebControls.Label value = this._lb7;
-            return value;
+            return this._lb7;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -637,8 +604,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.DropDownList RdoDues_DdlDay {
         get {
-            System.Web.UI.WebControls.DropDownList value = this._RdoDues_DdlDay;
-            return value;
+            return this._RdoDues_DdlDay;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -648,8 +614,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.DropDownList RdoDues_DdlMonth {
         get {
-            System.Web.UI.WebControls.DropDownList value = this._RdoDues_DdlMonth;
-            return value;
+            return this._RdoDues_DdlMonth;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -659,8 +624,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.DropDownList RdoDues_DdlYear {
         get {
-            System.Web.UI.WebControls.DropDownList value = this._RdoDues_DdlYear;
-            return value;
+            return this._RdoDues_DdlYear;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -670,8 +634,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.TextBox txtNote {
         get {
-            System.Web.UI.WebControls.TextBox value = this._txtNote;
-            return value;
+            return this._txtNote;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -681,8 +644,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.RequiredFieldValidator RequiredFieldValidator2 {
         get {
-            System.Web.UI.WebControls.RequiredFieldValidator value = this._RequiredFieldValidator2;
-            return value;
+            return this._RequiredFieldValidator2;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -692,8 +654,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label lb55 {
         get {
-            System.Web.UI.WebControls.Label value = this._lb55;
-            return value;
+            return this._lb55;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -703,8 +664,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.DropDownList ddlDocumentType {
         get {
-            System.Web.UI.WebControls.DropDownList value = this._ddlDocumentType;
-            return value;
+            return this._ddlDocumentType;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -714,8 +674,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.HtmlControls.HtmlButton cmdEditMultipleDocDetail {
         get {
-            System.Web.UI.HtmlControls.HtmlButton value = this._cmdEditMultipleDocDetail;
-            return value;
+            return this._cmdEditMultipleDocDetail;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -732,8 +691,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.HtmlControls.HtmlGenericControl chk {
         get {
-            System.Web.UI.HtmlControls.HtmlGenericControl value = this._chk;
-            return value;
+            return this._chk;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -743,8 +701,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label lh1 {
         get {
-            System.Web.UI.WebControls.Label value = this._lh1;
-            return value;
+            return this._lh1;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -754,8 +711,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label lh2 {
         get {
-            System.Web.UI.WebControls.Label value = this._lh2;
-            return value;
+            return this._lh2;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -765,8 +721,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label lh99 {
         get {
-            System.Web.UI.WebControls.Label value = this._lh99;
-            return value;
+            return this._lh99;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -776,8 +731,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label lh3 {
         get {
-            System.Web.UI.WebControls.Label value = this._lh3;
-            return value;
+            return this._lh3;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -787,8 +741,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label lh4 {
         get {
-            System.Web.UI.WebControls.Label value = this._lh4;
-            return value;
+            return this._lh4;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -798,8 +751,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label tr1 {
         get {
-            System.Web.UI.WebControls.Label value = this._tr1;
-            return value;
+            return this._tr1;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -809,8 +761,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.HtmlControls.HtmlButton btnDelete {
         get {
-            System.Web.UI.HtmlControls.HtmlButton value = this._btnDelete;
-            return value;
+            return this._btnDelete;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -827,8 +778,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.HtmlControls.HtmlButton btnCancelMaterial {
         get {
-            System.Web.UI.HtmlControls.HtmlButton value = this._btnCancelMaterial;
-            return value;
+            return this._btnCancelMaterial;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -845,8 +795,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.TextBox txtCode {
         get {
-            System.Web.UI.WebControls.TextBox value = this._txtCode;
-            return value;
+            return this._txtCode;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -863,8 +812,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.HtmlControls.HtmlButton btnSearchMaterial {
         get {
-            System.Web.UI.HtmlControls.HtmlButton value = this._btnSearchMaterial;
-            return value;
+            return this._btnSearchMaterial;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -881,8 +829,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label lbMaterialName {
         get {
-            System.Web.UI.WebControls.Label value = this._lbMaterialName;
-            return value;
+            return this._lbMaterialName;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -892,8 +839,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label lbMaterialStock {
         get {
-            System.Web.UI.WebControls.Label value = this._lbMaterialStock;
-            return value;
+            return this._lbMaterialStock;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -903,8 +849,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.TextBox txtAmount {
         get {
-            System.Web.UI.WebControls.TextBox value = this._txtAmount;
-            return value;
+            return this._txtAmount;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -914,8 +859,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.DropDownList ddlUnit {
         get {
-            System.Web.UI.WebControls.DropDownList value = this._ddlUnit;
-            return value;
+            return this._ddlUnit;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -932,8 +876,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.HtmlControls.HtmlButton btnSaveMaterial {
         get {
-            System.Web.UI.HtmlControls.HtmlButton value = this._btnSaveMaterial;
-            return value;
+            return this._btnSaveMaterial;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -950,8 +893,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.HiddenField hdfMaterialID {
         get {
-            System.Web.UI.WebControls.HiddenField value = this._hdfMaterialID;
-            return value;
+            return this._hdfMaterialID;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -961,8 +903,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.HiddenField hdfMaterialUnitID {
         get {
-            System.Web.UI.WebControls.HiddenField value = this._hdfMaterialUnitID;
-            return value;
+            return this._hdfMaterialUnitID;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -972,8 +913,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.HiddenField hdfDocDetailID {
         get {
-            System.Web.UI.WebControls.HiddenField value = this._hdfDocDetailID;
-            return value;
+            return this._hdfDocDetailID;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -983,8 +923,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.HiddenField hdfStockOnHand {
         get {
-            System.Web.UI.WebControls.HiddenField value = this._hdfStockOnHand;
-            return value;
+            return this._hdfStockOnHand;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -994,8 +933,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.HtmlControls.HtmlTableRow trEdit {
         get {
-            System.Web.UI.HtmlControls.HtmlTableRow value = this._trEdit;
-            return value;
+            return this._trEdit;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -1005,8 +943,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label tr2 {
         get {
-            System.Web.UI.WebControls.Label value = this._tr2;
-            return value;
+            return this._tr2;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -1016,8 +953,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label ft {
         get {
-            System.Web.UI.WebControls.Label value = this._ft;
-            return value;
+            return this._ft;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -1027,8 +963,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.HtmlControls.HtmlGenericControl responseText {
         get {
-            System.Web.UI.HtmlControls.HtmlGenericControl value = this._responseText;
-            return value;
+            return this._responseText;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -1038,8 +973,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.Label msgResponse {
         get {
-            System.Web.UI.WebControls.Label value = this._msgResponse;
-            return value;
+            return this._msgResponse;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -1049,8 +983,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.WebControls.HiddenField hfd_action_button {
         get {
-            System.Web.UI.WebControls.HiddenField value = this._hfd_action_button;
-            return value;
+            return this._hfd_action_button;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -1060,8 +993,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual UserControl_Footer Footer1 {
         get {
-            UserControl_Footer value = this._Footer1;
-            return value;
+            return this._Footer1;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
@@ -1071,8 +1003,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected virtual System.Web.UI.HtmlControls.HtmlForm form1 {
         get {
-            System.Web.UI.HtmlControls.HtmlForm value = this._form1;
-            return value;
+            return this._form1;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         set {
