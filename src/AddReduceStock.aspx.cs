@@ -1236,7 +1236,6 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     public void SetLanguage() {
         try {
             string FileName;
-            int Lang_id = Conversions.ToInteger("0");
             FileName = "Language02.xml";
             string m = Request.PhysicalApplicationPath;
             m += "\\Resources\\";
@@ -1772,7 +1771,6 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     public void LoadAddReduceStockTypeDataIntoCombo(int lang_id) {
         this.ddlAddReduce.Items.Clear();
         string FileName;
-        int Lang_id = Conversions.ToInteger("0");
         FileName = "Language02.xml";
         string m = Request.PhysicalApplicationPath;
         m += "\\Resources\\";
@@ -1816,8 +1814,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
             this.btnAppove.Attributes["onclick"] = "return false;";
             this.btnCancelDocment.Attributes["onclick"] = "return false;";
         }
-        int documentStatus = docData.DocumentStatus;
-        switch (documentStatus) {
+        switch (docData.DocumentStatus) {
             case 0:
                 this.btnCreateDocument.Disabled = true;
                 this.btnSeachDocument.Disabled = true;
@@ -1928,8 +1925,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     }
     
     private string GetUnitValueFromMaterialUnitForDocDetail(System.Collections.Generic.List<POSInventoryPOROModule.MaterialUnitForDocDetail_Data> materialUnitForDocDetail, int index, string strCurrentStockAmount) {
-        string retval = (Conversions.ToString(materialUnitForDocDetail[index].UnitLargeID) + ("|" + strCurrentStockAmount));
-        return retval;
+        return (Conversions.ToString(materialUnitForDocDetail[index].UnitLargeID) + ("|" + strCurrentStockAmount));
     }
     
     private void RetrieveAllUnitValueFromUnitCombo(string unitValue, ref int unitLargeID, ref string strCurrentStockAmount) {
@@ -1950,12 +1946,10 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     }
     
     private int RetrieveUnitLargeIDFromUnitCombo(string unitValue) {
-        int retval;
         int unitLargeID = 0;
         string strCurrentStockAmount = "";
         this.RetrieveAllUnitValueFromUnitCombo(unitValue, ref unitLargeID, ref strCurrentStockAmount);
-        retval = unitLargeID;
-        return retval;
+        return unitLargeID;
     }
     
     private void UnitName(POSInventoryPOROModule.Document_Data docData, Inventory_AddReduceStock_New.FocusControl actionby, int editDocDetailID, int materialID, int selUnitID, int ShopID) {
@@ -2169,7 +2163,6 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
         string resultText;
         ClsWebInventory.Staff_Data StaffData = new ClsWebInventory.Staff_Data();
         resultText = "";
-        string retval;
         string strStaff = "";
         if (ClsWebInventory.Staffs.StaffInfo(this.objDB, this.objCnn, staffId, ref StaffData, ref resultText)) {
             strStaff = (StaffData.StaffFirstName + ("  " + StaffData.StaffLastName));
@@ -2177,8 +2170,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
         else {
             strStaff = "";
         }
-        retval = strStaff;
-        return retval;
+        return strStaff;
     }
     
     public bool CreateNewDocument(ref string resultText, System.DateTime documentdate) {
@@ -2209,7 +2201,6 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
         else {
             InvId = Conversions.ToInteger(this.ddlInv.SelectedValue);
         }
-        System.DateTime documentdate = System.DateTime.Now;
         if (this.objInv.AddReduce_NewDocument(this.DocumentTypeID, InvId, ref this.docData, ref resultText)) {
             this.hdfDocumentID.Value = Conversions.ToString(this.docData.DocumentID);
             this.hdfDocumentShopID.Value = Conversions.ToString(this.docData.DocumentShopID);
@@ -2437,18 +2428,12 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected void btnSaveMaterial_ServerClick(object sender, System.EventArgs e) {
         string resultText = "";
-        System.Decimal origQuantity = new System.Decimal(0);
-        System.Decimal currStockQty = new System.Decimal(0);
         System.Decimal amount = new System.Decimal(0);
-        System.Decimal stockOnHand = new System.Decimal(0);
         int configAllowTranferWhenNoMaterialInStock = 0;
         System.Data.DataTable dtconfigProperty = new System.Data.DataTable();
         try {
             resultText = "";
             amount = new System.Decimal(0);
-            stockOnHand = new System.Decimal(0);
-            currStockQty = new System.Decimal(0);
-            origQuantity = new System.Decimal(0);
             if (Microsoft.VisualBasic.CompilerServices.Versioned.IsNumeric(this.txtAmount.Text)) {
                 amount = Conversions.ToDecimal(this.txtAmount.Text);
             }
@@ -2509,7 +2494,6 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
         int docShopId = 0;
         System.Collections.Generic.List<POSInventoryPOROModule.MaterialTransferAndCurrentAmount_Data> dtMaterialInStock;
         string resultText = "";
-        string DBName = "";
         if (((Request.QueryString["Action"] == null) 
                     || (Conversions.ToDouble(Request.QueryString["Action"]) == 1))) {
             docId = Conversions.ToInteger(this.hdfDocumentID.Value);
@@ -2664,7 +2648,6 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     
     protected void btnPrint_ServerClick(object sender, System.EventArgs e) {
         string Script = "";
-        int ReportTokenNumber = 1;
         Script = (("window.open(\'Report/CRReportTransferDocument.aspx?viewRPT=1&DocumentID=" 
                     + (this.hdfDocumentID.Value + ("&DocumentShopID=" 
                     + (this.hdfDocumentShopID.Value + ("&selInvID=" 
