@@ -1352,10 +1352,10 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
             dtDocumentType = this.objDB.List(("SELECT MovementInStock FROM documenttype WHERE documenttypeid=" + Conversions.ToString(docData.DocumentType)), this.objCnn);
             this.LoadAddReduceStockTypeDataIntoCombo(this.langID);
             if (Operators.ConditionalCompareObjectEqual(dtDocumentType.Rows[0]["MovementInStock"], 1, false)) {
-                this.ddlAddReduce.SelectedValue = Conversions.ToString(1);
+                this.ddlAddReduce.SelectedValue = Conversions.ToString((int)ClsWebInventory.Documents.AddReduceDocType.AddStock);
             }
             else {
-                this.ddlAddReduce.SelectedValue = Conversions.ToString(2);
+                this.ddlAddReduce.SelectedValue = Conversions.ToString((int)ClsWebInventory.Documents.AddReduceDocType.ReduceStock);
             }
             this.SearchDocumentType(((ClsWebInventory.Documents.AddReduceDocType)(Conversions.ToInteger(this.ddlAddReduce.SelectedValue))));
         }
@@ -1777,9 +1777,9 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
         m += FileName;
         this.ListLangData = pRoMiSeLanguage.pRoMiSeLanguage.ListLangInfo(10022, 1, -1, this.langID, m);
         this.ddlAddReduce.Items.Insert(0, ClsWebInventory.InventoryUtil.GetLangText(this.ListLangData, 5, "ใบปรับลดสต๊อก"));
-        this.ddlAddReduce.Items[0].Value = Conversions.ToString(2);
+        this.ddlAddReduce.Items[0].Value = Conversions.ToString((int)ClsWebInventory.Documents.AddReduceDocType.ReduceStock);
         this.ddlAddReduce.Items.Insert(1, ClsWebInventory.InventoryUtil.GetLangText(this.ListLangData, 6, "ใบปรับเพิ่มสต๊อก"));
-        this.ddlAddReduce.Items[1].Value = Conversions.ToString(1);
+        this.ddlAddReduce.Items[1].Value = Conversions.ToString((int)ClsWebInventory.Documents.AddReduceDocType.AddStock);
     }
     
     public void SearchDocumentType(ClsWebInventory.Documents.AddReduceDocType docType) {
@@ -2437,7 +2437,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
             if (Microsoft.VisualBasic.CompilerServices.Versioned.IsNumeric(this.txtAmount.Text)) {
                 amount = Conversions.ToDecimal(this.txtAmount.Text);
             }
-            if ((Conversions.ToDouble(this.ddlAddReduce.SelectedValue) == 2)) {
+            if ((Conversions.ToDouble(this.ddlAddReduce.SelectedValue) == (int)ClsWebInventory.Documents.AddReduceDocType.ReduceStock)) {
                 dtconfigProperty = new System.Data.DataTable();
                 configAllowTranferWhenNoMaterialInStock = 0; //set default value.
                 dtconfigProperty = this.objDB.List("SELECT AllowTranferWhenNoMaterialInStock FROM property", this.objCnn);
@@ -2512,7 +2512,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
             if ((this.docData.DocDetailList.Count > 0)) {
                 int confignum = 0;
                 System.Data.DataTable dtDocumentDalDoc = new System.Data.DataTable();
-                if ((Conversions.ToDouble(this.ddlAddReduce.SelectedValue) == 2)) {
+                if ((Conversions.ToDouble(this.ddlAddReduce.SelectedValue) == (int)ClsWebInventory.Documents.AddReduceDocType.ReduceStock)) {
                     if (this.CheckMaterialInSockForTransfer(this.docData, ref dtMaterialInStock)) {
                         if ((this.SaveDocument(ref resultText) == false)) {
                             this.msgResponse.Text = resultText;
