@@ -2599,15 +2599,13 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
                 recordsToDelete = new int[0];
                 for (int i = 0; (i 
                             <= (split.Length - 1)); i++) {
-                    recordsToDelete = ((int[])(Microsoft.VisualBasic.CompilerServices.Utils.CopyArray(recordsToDelete, new int[((recordsToDelete.Length + 1) 
-                                                - 1) + 1])));
+                    recordsToDelete = ((int[])(Microsoft.VisualBasic.CompilerServices.Utils.CopyArray(recordsToDelete, new int[(recordsToDelete.Length + 1)])));
                     recordsToDelete[(recordsToDelete.Length - 1)] = Conversions.ToInteger(split[i]);
                 }
             }
             else {
                 recordsToDelete = new int[0];
-                recordsToDelete = ((int[])(Microsoft.VisualBasic.CompilerServices.Utils.CopyArray(recordsToDelete, new int[((recordsToDelete.Length + 1) 
-                                            - 1) + 1])));
+                recordsToDelete = ((int[])(Microsoft.VisualBasic.CompilerServices.Utils.CopyArray(recordsToDelete, new int[(recordsToDelete.Length + 1)])));
                 recordsToDelete[(recordsToDelete.Length - 1)] = Conversions.ToInteger(temp);
             }
         }
