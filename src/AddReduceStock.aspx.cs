@@ -1288,7 +1288,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
         System.Collections.Generic.List<POSInventoryPOROModule.ListMaterialDetail_Data> ListMaterial;
         string materialCode = "";
         int editUnitID = 0;
-        string tm_amount = "";
+        string resultText = "";
         int detailPart = 0;
         bool found = false;
         int rowStyle = 0;
@@ -1510,7 +1510,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
         this.tr2.Text = sdw.ToString();
         this.ft.Text = sfw.ToString();
         if (found) {
-            ListMaterial = this.SearchMaterialByCodeAndName(docData, materialCode, ref tm_amount);
+            ListMaterial = this.SearchMaterialByCodeAndName(docData, materialCode, ref resultText);
             if ((ListMaterial.Count > 0)) {
                 this.btnSaveMaterial.Disabled = false;
                 this.txtCode.Text = materialCode;
@@ -1540,7 +1540,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
         else {
             if (((Request.QueryString["selMaterial"] != null) 
                         && (actionBy == Inventory_AddReduceStock_New.FocusControl.Initail))) {
-                ListMaterial = this.SearchMaterialByCodeAndName(docData, Request.QueryString["MaterialCode"], ref tm_amount);
+                ListMaterial = this.SearchMaterialByCodeAndName(docData, Request.QueryString["MaterialCode"], ref resultText);
                 if ((ListMaterial.Count > 0)) {
                     this.btnSaveMaterial.Disabled = false;
                     this.txtCode.Text = Request.QueryString["MaterialCode"];
@@ -1955,11 +1955,11 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
     private void UnitName(POSInventoryPOROModule.Document_Data docData, Inventory_AddReduceStock_New.FocusControl actionby, int editDocDetailID, int materialID, int selUnitID, int ShopID) {
         System.Collections.Generic.List<POSInventoryPOROModule.MaterialUnitForDocDetail_Data> ListMaterialUnit = new System.Collections.Generic.List<POSInventoryPOROModule.MaterialUnitForDocDetail_Data>();
         this.ddlUnit.Items.Clear();
-        System.Data.DataTable dtAvgCost = new System.Data.DataTable();
+        System.Data.DataTable dtCurrentStock = new System.Data.DataTable();
         try {
             System.DateTime documentToDate = docData.DocumentDate;
             System.DateTime documentFromDate = new System.DateTime(docData.DocumentDate.Year, docData.DocumentDate.Month, 1);
-            dtAvgCost = ClsWebInventory.Documents.CreateDummyCurrentStockByMaterial(this.objDB, this.objCnn, documentFromDate, documentToDate, docData.DocumentShopID, Conversions.ToString(materialID));
+            dtCurrentStock = ClsWebInventory.Documents.CreateDummyCurrentStockByMaterial(this.objDB, this.objCnn, documentFromDate, documentToDate, docData.DocumentShopID, Conversions.ToString(materialID));
         }
         catch (System.Exception) {
         }
@@ -1967,7 +1967,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
         System.Decimal currentStockAmount = new System.Decimal(0);
         System.Decimal convertStockAmount = new System.Decimal(0);
         str_condition = ("productid=" + Conversions.ToString(materialID));
-        System.Data.DataRow[] foundRows = dtAvgCost.Select(str_condition);
+        System.Data.DataRow[] foundRows = dtCurrentStock.Select(str_condition);
         if ((foundRows.GetUpperBound(0) >= 0)) {
             currentStockAmount = Conversions.ToDecimal(foundRows[0]["qty"]);
         }
@@ -2511,7 +2511,7 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
         if (this.LoadNewDocument(docShopId, docId, 0, 0, ref resultText)) {
             if ((this.docData.DocDetailList.Count > 0)) {
                 int confignum = 0;
-                System.Data.DataTable dtDocumentDalDoc = new System.Data.DataTable();
+                System.Data.DataTable dtconfigProperty = new System.Data.DataTable();
                 if ((Conversions.ToDouble(this.ddlAddReduce.SelectedValue) == (int)ClsWebInventory.Documents.AddReduceDocType.ReduceStock)) {
                     if (this.CheckMaterialInSockForTransfer(this.docData, ref dtMaterialInStock)) {
                         if ((this.SaveDocument(ref resultText) == false)) {
@@ -2531,11 +2531,11 @@ public class Inventory_AddReduceStock_New : System.Web.UI.Page, System.Web.Sessi
                         }
                     }
                     else {
-                        dtDocumentDalDoc = new System.Data.DataTable();
+                        dtconfigProperty = new System.Data.DataTable();
                         confignum = 0; //set default value.
-                        dtDocumentDalDoc = this.objDB.List("SELECT AllowTranferWhenNoMaterialInStock FROM property", this.objCnn);
-                        if ((dtDocumentDalDoc.Rows.Count > 0)) {
-                            confignum = Conversions.ToInteger(dtDocumentDalDoc.Rows[0]["AllowTranferWhenNoMaterialInStock"]);
+                        dtconfigProperty = this.objDB.List("SELECT AllowTranferWhenNoMaterialInStock FROM property", this.objCnn);
+                        if ((dtconfigProperty.Rows.Count > 0)) {
+                            confignum = Conversions.ToInteger(dtconfigProperty.Rows[0]["AllowTranferWhenNoMaterialInStock"]);
                         }
                         else {
                             confignum = 0;
